@@ -268,3 +268,13 @@ public class Achievement : MonoBehaviour
         }
     }
 }
+
+/// <summary>
+/// One achievement's tiers: the goal count and the diamond reward of each.
+/// </summary>
+[System.Serializable]
+public class Achievement_Info
+{
+    public int[] achievementGoal;
+    public int[] achievementReward;
+}

@@ -19,9 +19,9 @@ public class ChannelSelector : MonoBehaviour, IPointerClickHandler {
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        // Looks up the chat GUI on every click, so a ChatNewGui must exist in the scene or this
+        // Looks up the chat GUI on every click, so a ChatManager must exist in the scene or this
         // throws.
-        ChatNewGui chatNewGui = GameObject.FindObjectOfType<ChatNewGui>();
+        ChatManager chatNewGui = GameObject.FindObjectOfType<ChatManager>();
 
 
         chatNewGui.ShowChannel(this.Channel);

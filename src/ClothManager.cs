@@ -1416,6 +1416,17 @@ public class ClothManager : MonoBehaviour
     }
     #endregion
 
+    public class clothTypeClass
+    {
+        public enum clothType { Top, Pants, Shoes }
+    }
+
+    public class clothUseClass
+    {
+        // 착용중 = stateNum 0
+        public enum clothUse { Wearing }
+    }
+
     #region ypt extern
     /// <summary>
     /// This picks the background sprite: index 0 for no cloth (-1), 1 for clothes that cannot be
@@ -1446,4 +1457,9 @@ public class ClothManager : MonoBehaviour
     }
     #endregion
 
+}
+
+public enum ClothEffectCodes
+{
+    none, decreaseMaterialTime, decreaseClothTime, increaseSalesPro, moreGetMoney, increaseExp
 }

@@ -206,7 +206,7 @@ public class SalesManager : MonoBehaviour
             // The base rate is 10 / salesWorkload, scaled by the character bonus plus the
             // table-level bonus. For example, a workload of 20 with no bonuses gives 0.5. A
             // clothCode of -1 means the table is empty and yields 0.
-            clothSuccessRate = (10.0f / clothManager.clothItemInfo[clothCode].salesWorkload)
+            clothSuccessRate = (float)(10.0f / clothManager.clothItemInfo[clothCode].salesWorkload)
                 * (1 + characterEffect + doorTableEffect[interiorObj[num].lv]);
             Debug.Log(clothManager.clothItemInfo[clothCode].salesWorkload + "   " + (1 + doorTableEffect[interiorObj[num].lv]));
         }

@@ -316,7 +316,7 @@ namespace Spine.Unity.Examples {
 		/// codes map to 2 to 24, for example 5 to 2 and 83 to 24. Any unlisted or negative code
 		/// returns 0.
 		/// </summary>
-		int ReturnTopCode (int _code) 
+		public static int ReturnTopCode (int _code) 
 		{
 			int a = 0;
 			if (0 <= _code && _code < 2)
@@ -492,7 +492,7 @@ namespace Spine.Unity.Examples {
 		/// Maps catalogue codes to clothes_pants indices, for example 2 to 1, 7 to 2 and 84 to 23.
 		/// Every other code, including 0, returns 0.
 		/// </summary>
-		int Return_PantsCode (int _code) 
+		public static int Return_PantsCode (int _code) 
 		{
 			int a = 0;
 			if (0 <= _code && _code == 2)
@@ -620,7 +620,7 @@ namespace Spine.Unity.Examples {
 		/// Maps catalogue codes to clothes_shoes indices, for example 4 to 1 and 76 to 11. Every
 		/// other code returns 0.
 		/// </summary>
-		int Return_ShoesCode (int _code) {
+		public static int Return_ShoesCode (int _code) {
 			int a = 0;
 			if (_code == 4)
 			{
