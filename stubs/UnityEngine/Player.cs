@@ -145,6 +145,16 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Start now, for the scripts the host starts in order as the scene opens.</summary>
+        internal static void RunStart(MonoBehaviour b)
+        {
+            if (b.started)
+                return;
+            b.started = true;
+            toStart.Remove(b);
+            Call(b, "Start");
+        }
+
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             var c = new Coroutine { owner = owner, root = routine };
@@ -166,12 +176,8 @@ namespace UnityEngine
         {
             Time.Advance(dt);
             foreach (var b in toStart.ToArray())
-                if (b.isActiveAndEnabled && !b.destroyed && !b.started)
-                {
-                    b.started = true;
-                    toStart.Remove(b);
-                    Call(b, "Start");
-                }
+                if (b.isActiveAndEnabled && !b.destroyed)
+                    RunStart(b);
             GUI.BeginFrame();
             foreach (var message in frameMessages)
                 foreach (var b in updaters.ToArray())
