@@ -533,8 +533,7 @@ public class ClothManager : MonoBehaviour
 
         int makingTime = 0;
         // With no character or no menu selected, the base time is shown. Otherwise the time is
-        // divided by the character's making effect, using the previous makingMenuIndex, which is
-        // updated only further down.
+        // divided by the character's making effect.
         if(makingMenuIndex == -1 || makingCharacterIndex == -1)
         {
             makingTime = (int)clothItemInfo[num].makingTime;
@@ -544,7 +543,7 @@ public class ClothManager : MonoBehaviour
             Debug.Log(makingClothCharacterArr[makingCharacterIndex].characterCode + "       " + makingCharacterIndex + "  /   " + makingMenuIndex);
             if (makingClothCharacterArr[makingCharacterIndex].characterCode > -1)
             {
-                makingTime = (int)(clothItemInfo[makingMenuIndex].makingTime / characterManager.CharacterEffect_Making(makingClothCharacterArr[makingCharacterIndex].characterCode, 6));
+                makingTime = (int)(clothItemInfo[num].makingTime / characterManager.CharacterEffect_Making(makingClothCharacterArr[makingCharacterIndex].characterCode, 6));
             }
             else
             {

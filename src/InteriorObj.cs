@@ -207,8 +207,7 @@ public class InteriorObj : MonoBehaviour
 			timeTx.text = workTime.ToString("F0") + "s";
 			timeSlider.Slider(workTime / (float)maxWorkTime);
 		}
-		// The exp lookup indexes clothItemInfo with the character code, not clothCode.
-		salesManager.saveLoad.main.GetUserExp(salesManager.clothManager.clothItemInfo[characterItem.characterCode].userSalesExp);
+		salesManager.saveLoad.main.GetUserExp(salesManager.clothManager.clothItemInfo[clothCode].userSalesExp);
 		salesManager.DisplaySalesExpTx(code, characterItem.characterCode, clothCode);
 		if (code == 0)
 		{

@@ -102,8 +102,8 @@ public class Main : MonoBehaviour
     }
 
     /// <summary>
-    /// Flushes prefs every second and adds to repeat achievement 0, roughly one count per second
-    /// played.
+    /// Flushes prefs every second, adds to repeat achievement 0, roughly one count per second
+    /// played, and counts a chat ban down.
     /// </summary>
     IEnumerator PlayTimeCoroutine()
     {
@@ -112,6 +112,7 @@ public class Main : MonoBehaviour
             yield return new WaitForSeconds(1f);
             ObscuredPrefs.Save();
             saveLoad.achievement.RepeatAchievement_AddCount(0);
+            saveLoad.chatManager.BanTime();
         }
     }
 
