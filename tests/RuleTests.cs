@@ -1,0 +1,193 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The rules, branches and error paths the jobs rest on.</summary>
+public class RuleTests
+{
+    [Fact]
+    public void NumberAndTimeTexts()
+    {
+        using var g = new Game();
+        var c = Calculator.calculator;
+        Assert.Equal("999", c.ChangeNumber(999));
+        Assert.Equal("1A", c.ChangeNumber(1000));
+        Assert.Equal("12.3A", c.ChangeNumber(12399));
+        Assert.Equal("2:05", c.TimeText(125));
+        Assert.Equal("0:00", c.TimeText(-5));
+        Assert.Equal("00:00:00", c.TimeTextIncludeHour(0));
+        Assert.Equal("1일", c.TimeTextIncludeDay(90000));
+        Assert.Equal("01:02:05", c.TimeTextIncludeDay(3725));
+    }
+
+    [Fact]
+    public void TheLevelCurveAndAnExactLevelUp()
+    {
+        using var g = new Game();
+        var main = g.Get<Main>();
+        Assert.Equal(new double[] { 60, 120, 240, 480, 720 }, main.expArr[1..6]);
+        Assert.Equal(475000, main.expArr[30]);
+        Assert.Equal(380000, main.expArr[29], 3);
+        main.GetUserExp(60);
+        Assert.Equal(2, main.UserLv);
+        Assert.Equal("0/120", main.userExpTx.text);
+    }
+
+    [Fact]
+    public void MachinesAndInteriorCostDiaAtLevels8And13AndGoldBetween()
+    {
+        using var g = new Game().Rich();
+        var machine = g.Get<MaterialManager>().materialMachine[0];
+        var sales = g.Get<SalesManager>();
+        machine.lv = 8;
+        machine.UpgradeLv();
+        Assert.Equal(100000 - 5, GameManager.gameManager.Dia);
+        machine.UpgradeLv();
+        Assert.Equal(10, machine.lv);
+        Assert.Equal(100000 - 5, GameManager.gameManager.Dia);
+        machine.lv = 13;
+        machine.UpgradeLv();
+        Assert.Equal(100000 - 20, GameManager.gameManager.Dia);
+        sales.interiorObj[1].lv = 8;
+        sales.UpgradeLv(1);
+        Assert.Equal(100000 - 70, GameManager.gameManager.Dia);
+        sales.interiorObj[1].lv = 3;
+        sales.InteriorBt_Interactable();
+        sales.UpgradeLv(1);
+        Assert.Equal(4, sales.interiorObj[1].lv);
+        Assert.Equal(100000 - 70, GameManager.gameManager.Dia);
+    }
+
+    [Fact]
+    public void MaterialCodesMapToTheirInventoryIndexAndSaveUnderTheSameKey()
+    {
+        using var g = new Game();
+        var materials = g.Get<MaterialManager>();
+        Assert.Equal(19, materials.MaterialIndex(1304));
+        materials.SetMaterialCount(1202, 5);
+        materials.SelectMaterialItem(12);
+        materials.SellItemCount(0);
+        materials.SellItem();
+        Assert.Equal(4, materials.materialItemInfo[12].materialCount);
+        using var r = g.Restart();
+        Assert.Equal(4, r.Get<MaterialManager>().materialItemInfo[12].materialCount);
+    }
+
+    [Fact]
+    public void UnwearableClothesStackAndTheInventoryCompactsAfterASale()
+    {
+        using var g = new Game();
+        var cloth = g.Get<ClothManager>();
+        Assert.Equal(0, cloth.GetCloth(2));
+        Assert.Equal(0, cloth.GetCloth(2));
+        Assert.Equal(1, cloth.GetCloth(0));
+        Assert.Equal(2, cloth.GetCloth(0));
+        Assert.Equal(2, cloth.inventoryClothItemArr[0].clothCount);
+        cloth.AddSalesClothQueue(1);
+        Assert.Equal(0, cloth.inventoryClothItemArr[1].clothCode);
+        Assert.Equal(-1, cloth.inventoryClothItemArr[2].clothCode);
+        Assert.Equal(0, g.Get<WearingManager>().wearingClothInventoryArr[1].clothCode);
+        Assert.Equal(-1, g.Get<WearingManager>().wearingClothInventoryArr[2].clothCode);
+    }
+
+    [Fact]
+    public void TheSaleQueueHoldsFiveAndFeedsTheRackABuyerEmpties()
+    {
+        using var g = new Game();
+        var cloth = g.Get<ClothManager>();
+        var sales = g.Get<SalesManager>();
+        for (int i = 0; i < 7; i++)
+            cloth.AddSalesClothQueue(cloth.GetCloth(0));
+        Assert.Equal(0, sales.interiorObj[2].clothCode);
+        Assert.All(cloth.salesClothQueue, q => Assert.Equal(0, q.clothCode));
+        Assert.Equal(-1, cloth.inventoryClothItemArr[5].stateNum);
+        sales.interiorObj[2].clothCode = -1;
+        cloth.PopSalesClothQueue();
+        Assert.Equal(0, sales.interiorObj[2].clothCode);
+        Assert.Equal(-1, cloth.salesClothQueue[4].clothCode);
+    }
+
+    [Fact]
+    public void TheCounterPaysTheClothsPriceWithTheWorkersBonusAndItsUserExp()
+    {
+        using var g = new Game();
+        var sales = g.Get<SalesManager>();
+        var customer = sales.salesCustomList[0];
+        customer.clothCode = 3;
+        sales.AddWaitCustomList(customer);
+        sales.interiorObj[0].ClickCounter();
+        g.Wait(21);
+        double paid = 600.0 * (1 + g.Get<CharacterManager>().CharacterEffect_Calculate(0));
+        Assert.Equal(Calculator.calculator.ChangeNumber(paid), GameManager.gameManager.goldText.text);
+        Assert.Equal("16/60", g.Get<Main>().userExpTx.text);
+        Assert.Equal(8, g.Get<CharacterManager>().characterInfo[0].exp);
+        Assert.Single(g.Get<MaterialManager>().characterWaitingList);
+    }
+
+    [Fact]
+    public void SwearWordsAreMaskedAndABanRunsOut()
+    {
+        using var g = new Game();
+        var chat = g.Get<ChatManager>();
+        Assert.Equal("**년 ** 안녕", chat.filterWords.ChangeWords("씨발년 병신 안녕"));
+        chat.OnPrivateMessage("admin", "2", "ch.1");
+        g.Wait(2.1f);
+        chat.inputFieldChat.text = "hi";
+        chat.OnClickSend();
+        g.Wait(0.1f);
+        Assert.Equal("hi", chat.latestMessage.text);
+    }
+
+    [Fact]
+    public void AWorkerKeepsExpAtItsCapUntilTheCapIsRaised()
+    {
+        using var g = new Game().Rich();
+        var characters = g.Get<CharacterManager>();
+        characters.BuyCharacter(6);
+        Assert.Equal(100000 - 100, GameManager.gameManager.Dia);
+        characters.BuyCharacter(6);
+        Assert.Equal(100000 - 100, GameManager.gameManager.Dia);
+        characters.GetCharacterExp(6, 100000);
+        Assert.Equal(10, characters.characterInfo[6].lv);
+        double kept = characters.characterInfo[6].exp;
+        characters.ExpendCharacterLv(6);
+        Assert.Equal(100000 - 300, GameManager.gameManager.Dia);
+        Assert.Equal(20, characters.characterInfo[6].lv);
+        Assert.True(characters.characterInfo[6].exp < kept);
+    }
+
+    [Fact]
+    public void OnlyAWaitingWorkerGoesToAnEmptyStation()
+    {
+        using var g = new Game().Rich();
+        var characters = g.Get<CharacterManager>();
+        var materials = g.Get<MaterialManager>();
+        characters.BuyCharacter(1);
+        materials.materialMachine[0].ClickCharacter();
+        characters.OpenAllocationPopup(0);
+        characters.allocateCharacterMenuList[1].Click();
+        Assert.Equal(-1, characters.allocationCharacterNumArr[0]);
+        characters.OpenAllocationPopup(1);
+        characters.allocateCharacterMenuList[0].Click();
+        Assert.Equal(-1, characters.allocationCharacterNumArr[1]);
+        characters.allocateCharacterMenuList[1].Click();
+        Assert.Equal(1, characters.allocationCharacterNumArr[1]);
+        Assert.Empty(materials.characterWaitingList);
+    }
+
+    [Fact]
+    public void AWorkersRateDividesMakingTimesAndTheChosenDesignsTimeIsShown()
+    {
+        using var g = new Game().Rich();
+        var machine = g.Get<MaterialManager>().materialMachine[0];
+        machine.ClickCharacter();
+        Assert.Equal(5 / 1.05f, machine.makingTime, 3);
+        var cloth = g.Get<ClothManager>();
+        cloth.makingToggle.isOn = true;
+        cloth.MakingToggle();
+        g.Get<CharacterManager>().BuyCharacter(2);
+        cloth.MakingToggle();
+        cloth.ClickMakingCharacter(0);
+        cloth.ClickMenu(3);
+        Assert.Equal(Calculator.calculator.TimeTextIncludeHour((int)(40 / 1.05f)), cloth.selectMakingTimeTx.text);
+    }
+}
