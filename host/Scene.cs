@@ -381,7 +381,8 @@ public class Scene
     static void ClickEffectHolder(VVClickEffect holder)
     {
         Child(holder.gameObject, "ClickEffectCamera").AddComponent<Camera>();
-        LayerMask.layers.Add(VVClickEffect.kClickEffectLayerName);
+        if (!LayerMask.layers.Contains(VVClickEffect.kClickEffectLayerName))
+            LayerMask.layers.Add(VVClickEffect.kClickEffectLayerName);
     }
 
     void BuildClickEffectDemo()

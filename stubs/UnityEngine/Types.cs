@@ -256,6 +256,11 @@ namespace UnityEngine
         }
     }
 
+    public static class Mathf
+    {
+        public static int Min(int a, int b) { return a < b ? a : b; }
+    }
+
     public static class LayerMask
     {
         internal static readonly System.Collections.Generic.List<string> layers = new System.Collections.Generic.List<string> { "Default" };
@@ -264,13 +269,5 @@ namespace UnityEngine
         {
             return layers.IndexOf(layerName);
         }
-    }
-}
-
-namespace UnityEngine
-{
-    public static class Mathf
-    {
-        public static int Min(int a, int b) { return a < b ? a : b; }
     }
 }
