@@ -2,7 +2,8 @@
 //   tap Path.Method [args]   call the public method a button is wired to
 //   set Path value           a Toggle's isOn, an InputField's text, a Slider's value, or a field
 //   show Path                print the Text, value or active state there
-//   key KeyCode [x y]        hold a key (Mouse0: the button, at screen x y) down for one frame
+//   key KeyCode [x y]        hold a key (Mouse0: the button, at screen x y) down through the next
+//                            frame, the one a following tap or wait runs
 //   wait S                   run S seconds of frames
 //   quit                     quit the game
 // A path is a scene object's type name (Type[i] for the i-th of several), then .field and [i] steps.
@@ -54,7 +55,6 @@ public class Taps
                     if (words.Length > 3)
                         Input.mousePosition = new Vector3(Number(words[2]), Number(words[3]), 0);
                     Input.Press(key);
-                    Wait(FrameTime);
                     break;
                 case "wait":
                     Wait(Number(words[1]));

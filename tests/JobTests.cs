@@ -338,7 +338,8 @@ public class JobTests
         Assert.Equal("채널2", chat.channelNameText.text);
         chat.OnPrivateMessage("admin", "3", "ch.2");
         chat.inputFieldChat.text = "hello";
-        chat.OnClickSend();
+        Input.Press(KeyCode.Return);
+        chat.OnEnterSend();
         Assert.Equal("00:00:03동안 채팅 하실 수 없습니다", chat.latestMessage.text);
     }
 
