@@ -203,8 +203,13 @@ public class JobTests
         cloth.AddSalesClothQueue(0);
         sales.interiorObj[2].ClickInterior_Table();
         Assert.NotNull(sales.characterItem);
+        bool talked = false;
         for (int i = 0; i < 300 && sales.waitingCustomList.Count == 0; i++)
+        {
             g.Wait(1);
+            talked |= sales.salesCharacterBubbleSp.gameObject.activeSelf;
+        }
+        Assert.True(talked);
         Assert.Single(sales.waitingCustomList);
         Assert.Equal(-1, sales.interiorObj[2].clothCode);
         g.Wait(2);
@@ -336,6 +341,15 @@ public class JobTests
         Assert.True(chat.channelsList.activeSelf);
         chat.SelectChannel("ch.2");
         Assert.Equal("채널2", chat.channelNameText.text);
+        Player.behaviours.OfType<ChannelSelector>().Last().OnPointerClick(null);
+        chat.inputFieldChat.text = "ch.3";
+        chat.OnClickSend();
+        g.Wait(0.1f);
+        Assert.Equal("ch.3", chat.latestMessage.text);
+        chat.chatClient.TryGetChannel("ch.3", out var channel);
+        Assert.Equal(new object[] { "00ch.3" }, channel.Messages);
+        chat.OpenChatWindow();
+        Assert.True(chat.chatWindow.activeSelf);
         chat.OnPrivateMessage("admin", "3", "ch.2");
         chat.inputFieldChat.text = "hello";
         Input.Press(KeyCode.Return);
