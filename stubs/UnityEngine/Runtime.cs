@@ -139,6 +139,8 @@ namespace UnityEngine
         public static void Quit()
         {
             Player.quit = true;
+            foreach (var b in Player.behaviours.ToArray())
+                Player.Call(b, "OnApplicationQuit");
             PlayerPrefs.Save();
         }
     }
