@@ -14,11 +14,8 @@ namespace ExitGames.Client.Photon
 {
     public enum DebugLevel : byte
     {
-        OFF = 0,
         ERROR = 1,
-        WARNING = 2,
-        INFO = 3,
-        ALL = 5
+        WARNING = 2
     }
 }
 
@@ -36,7 +33,6 @@ namespace ExitGames.Client.Photon.Chat
 
     public static class ChatUserStatus
     {
-        public const int Offline = 0;
         public const int Online = 2;
     }
 
@@ -53,7 +49,6 @@ namespace ExitGames.Client.Photon.Chat
     public class ChatChannel
     {
         public readonly string Name;
-        public readonly List<string> Senders = new List<string>();
         public readonly List<object> Messages = new List<object>();
 
         public ChatChannel(string name)
@@ -142,7 +137,6 @@ namespace ExitGames.Client.Photon.Chat
             foreach (var client in server)
                 if (client.channels.TryGetValue(channelName, out var channel))
                 {
-                    channel.Senders.Add(UserId);
                     channel.Messages.Add(message);
                     string sender = UserId;
                     client.pending.Enqueue(() => client.listener.OnGetMessages(channelName, new[] { sender }, new[] { message }));

@@ -5,7 +5,6 @@ namespace TMPro
 {
     public enum TextAlignmentOptions
     {
-        TopLeft = 257,
         Center = 514
     }
 

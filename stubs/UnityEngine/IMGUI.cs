@@ -56,7 +56,6 @@ namespace UnityEngine
 
         public static void Label(Rect position, string text) { labels.Add(text); }
         public static void Label(Rect position, string text, GUIStyle style) { labels.Add(text); }
-        public static void Label(Rect position, GUIContent content) { labels.Add(content.text); }
 
         public static bool Button(Rect position, string text) { return Clicked(position); }
         public static bool Button(Rect position, GUIContent content) { return Clicked(position); }

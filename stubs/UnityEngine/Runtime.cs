@@ -41,7 +41,6 @@ namespace UnityEngine
         None = 0,
         Return = 13,
         Escape = 27,
-        Space = 32,
         KeypadEnter = 271,
         Mouse0 = 323
     }
@@ -70,7 +69,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error,
-        Assert,
         Warning,
         Log,
         Exception
@@ -111,7 +109,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 

@@ -31,11 +31,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y) : this(x, y, 0)
-        {
-        }
-
-        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -166,10 +161,8 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        [SerializeField] bool m_Enabled = true;
         public int sortingOrder;
         public Material sharedMaterial;
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
     }
 
     public class SpriteRenderer : Renderer
@@ -183,7 +176,6 @@ namespace UnityEngine
 
     public enum TextAnchor
     {
-        UpperLeft,
         MiddleCenter = 4
     }
 
@@ -224,7 +216,6 @@ namespace UnityEngine
         [SerializeField] bool playing;
 
         public bool isStopped { get { return !playing; } }
-        public bool isPlaying { get { return playing; } }
 
         public void Play()
         {
