@@ -147,7 +147,7 @@ public class Scene
     {
         if (!inPrefab && once.TryGetValue(type, out var single))
             return single;
-        if (type.IsClass && IsSerializableClass(type))
+        if (IsSerializableClass(type))
             return Activator.CreateInstance(type);
         if (type == typeof(GameObject))
             return prefabs.TryGetValue(key, out var types) ? Prefab(name, types) : Child(owner, name);
