@@ -903,6 +903,7 @@ public class AnimationManager : MonoBehaviour
         // Runs ClickCharacter with the same type, so the loaded values are shown rather than
         // reset, and the type is re-saved.
         ClickCharacter(characterNum);
+        ClickMouth(ObscuredPrefs.GetInt("AniCharacterMouth" + slotNum, 0));
         ClickBackground(ObscuredPrefs.GetInt("AniBackground" + slotNum, 0));
         
     }

@@ -316,7 +316,7 @@ public class Calculator : MonoBehaviour
             number = System.Math.Truncate(number);
         }
 
-        returningStringBuilder.Append(number);
+        returningStringBuilder.Append(number.ToString("G15"));
 
         // Past 26 steps a leading letter counts completed alphabets: index 27 gives "AA", 52 gives
         // "AZ", 53 gives "BA". Above 702 steps the leading index runs past Z and throws.

@@ -204,9 +204,9 @@ public class CharacterManager : MonoBehaviour
     #endregion
 
     #region Exp
-    public double CharacterExp_Material(int code, int machine)
+    public double CharacterExp_Material(int code, int materialIndex)
     {
-        return materialManager.materialItemInfo[machine].makingExp * (1 + characterInfo[code].characterTotalClothExpEffect);
+        return materialManager.materialItemInfo[materialIndex].makingExp * (1 + characterInfo[code].characterTotalClothExpEffect);
     }
 
     public double CharacterExp_MakingCloth(int code, int clothCode)

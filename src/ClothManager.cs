@@ -1122,6 +1122,14 @@ public class ClothManager : MonoBehaviour
                     inventoryClothItemArr[nextIndex].expEffectValue = 0;
                     inventoryClothItemArr[nextIndex].characterCode = -1;
                     inventoryClothItemArr[nextIndex].stateNum = -1;
+                    for (int b = 0; b < salesClothQueue.Length; b++)
+                    {
+                        // A queued cloth moves with its slot.
+                        if (salesClothQueue[b].inventoryIndex == nextIndex)
+                        {
+                            salesClothQueue[b].inventoryIndex = a;
+                        }
+                    }
 
                     SetCloth(nextIndex);
                     SetCloth(a);

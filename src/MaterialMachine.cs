@@ -353,10 +353,10 @@ public class MaterialMachine : MonoBehaviour
         int materialIndex = materialManager.MaterialIndex(createCode);
         materialManager.SetMaterialCount(createCode, makingMaterialCount[lv]);
 
-        double characterExp = characterManager.CharacterExp_Material(characterItem.characterCode,index);
+        double characterExp = characterManager.CharacterExp_Material(characterItem.characterCode,materialIndex);
         characterManager.GetCharacterExp(characterItem.characterCode, characterExp);
-        materialManager.main.GetUserExp(materialManager.materialItemInfo[index].makingExp);
-        expTx.text = "exp +" + materialManager.materialItemInfo[index].makingExp.ToString("F0");
+        materialManager.main.GetUserExp(materialManager.materialItemInfo[materialIndex].makingExp);
+        expTx.text = "exp +" + materialManager.materialItemInfo[materialIndex].makingExp.ToString("F0");
         // Turning the object off and on again restarts its enable-driven animation, even when it
         // was already showing.
         expTx.gameObject.SetActive(false);

@@ -363,12 +363,13 @@ public class SalesManager : MonoBehaviour
             //손님 등장
             waitTime = DisplayCharacterTime();
             yield return new WaitForSeconds(waitTime);
-            salesCustomList[num].Display();
-            salesCustomList[num].gameObject.SetActive(true);
+            SalesCustom custom = salesCustomList[num];
+            custom.Display();
+            custom.gameObject.SetActive(true);
             //잠시 대기
             yield return new WaitForSeconds(WaitRandomTime());
             //손님 정면을 바라보면서 이동
-            salesCustomList[num].StartMove();
+            custom.StartMove();
 
             num++;
             // The index wraps when it reaches Count - 1, so the last pooled customer is never
@@ -458,8 +459,9 @@ public class SalesManager : MonoBehaviour
             int clothCode = waitingCustomList[0].clothCode;
             double value = clothManager.clothItemInfo[clothCode].salesCost;
             // The payout is the cloth's salesCost scaled by the counter character's calculate
-            // bonus. This requires interiorObj[0].characterItem to be set.
-            double result = value * (1 + characterManager.CharacterEffect_Calculate(interiorObj[0].characterItem.characterCode));
+            // bonus plus the counter's level bonus. This requires interiorObj[0].characterItem to be set.
+            double result = value * (1 + characterManager.CharacterEffect_Calculate(interiorObj[0].characterItem.characterCode)
+                + counterEffect[interiorObj[0].lv]);
             GameManager.gameManager.GetGold(result);
 
             waitingCustomList[0].wordBubbleSp.sortingOrder = 9;

@@ -6,7 +6,7 @@ public class csConsole : MonoBehaviour {
     public bool debug_check;
 
     /// <summary>
-    /// Starts at 30 so log_num - 29 is never negative.
+    /// Starts at 30 so log_num - 30 is never negative.
     /// </summary>
     private int log_num = 30;
     private string[] log = new string[10000];
@@ -33,9 +33,9 @@ public class csConsole : MonoBehaviour {
             int rn = 0;
             for (int i = 0; i < 30; i++)
             {
-                // With log_num 45, slots 16 to 45 are shown, and slot 45 is the next free one.
+                // With log_num 45, slots 15 to 44 are shown; slot 45 is the next free one.
                 // Rows start at y -60, so the first three are drawn above the screen.
-                GUI.Label(new Rect(50, -60 + rn, Screen.width, 25), log[log_num - 29 + i], guistyle_0);
+                GUI.Label(new Rect(50, -60 + rn, Screen.width, 25), log[log_num - 30 + i], guistyle_0);
                 rn += 20;
             }
             rn += 20;

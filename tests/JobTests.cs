@@ -76,15 +76,18 @@ public class JobTests
     {
         using var g = new Game();
         var materials = g.Get<MaterialManager>();
-        materials.materialMachine[0].ClickCharacter();
+        GameManager.gameManager.GetGold(1000);
+        materials.materialMachine[2].UpgradeLv();
+        materials.materialMachine[2].ClickCharacter();
         Assert.Empty(materials.characterWaitingList);
-        Assert.Equal("5s", materials.materialMachine[0].makingTimeTx.text);
-        g.Wait(6);
-        Assert.Equal("1", materials.materialMenuList[0].materialCountTx.text);
-        Assert.Equal("1/60", g.Get<Main>().userExpTx.text);
-        Assert.Equal(1, g.Get<CharacterManager>().characterInfo[0].exp);
+        Assert.Equal("14s", materials.materialMachine[2].makingTimeTx.text);
+        g.Wait(16);
+        Assert.Equal("1", materials.materialMenuList[10].materialCountTx.text);
+        Assert.Equal("exp +3", materials.materialMachine[2].expTx.text);
+        Assert.Equal("83/480", g.Get<Main>().userExpTx.text);
+        Assert.Equal(3, g.Get<CharacterManager>().characterInfo[0].exp);
         Assert.Single(materials.characterWaitingList);
-        Assert.Null(materials.materialMachine[0].characterItem);
+        Assert.Null(materials.materialMachine[2].characterItem);
     }
 
     [Fact]
@@ -181,16 +184,29 @@ public class JobTests
     {
         using var g = new Game();
         var cloth = g.Get<ClothManager>();
-        cloth.GetCloth(2);
-        cloth.GetCloth(2);
+        var sales = g.Get<SalesManager>();
+        foreach (int code in new[] { 2, 2, 2, 0, 1 })
+            cloth.GetCloth(code);
         cloth.OpenInventoryClothObj();
-        cloth.inventoryClothItemArr[0].ClickItem();
-        Assert.True(cloth.sellClothBt.interactable);
-        cloth.SellCloth();
-        Assert.Equal(2, g.Get<SalesManager>().interiorObj[2].clothCode);
-        Assert.Equal(1, cloth.salesClothQueue[0].clothCount);
-        Assert.Equal(1, cloth.inventoryClothItemArr[0].clothCount);
+        for (int slot = 0; slot < 3; slot++)
+        {
+            cloth.inventoryClothItemArr[slot].ClickItem();
+            Assert.True(cloth.sellClothBt.interactable);
+            cloth.SellCloth();
+        }
+        Assert.Equal(2, sales.interiorObj[2].clothCode);
+        Assert.Equal(2, cloth.salesClothQueue[0].clothCount);
+        Assert.Equal(2, cloth.inventoryClothItemArr[0].clothCount);
         Assert.Equal(1, cloth.inventoryClothItemArr[0].stateNum);
+        for (int sold = 0; sold < 3; sold++)
+        {
+            sales.interiorObj[2].clothCode = -1;
+            cloth.PopSalesClothQueue();
+        }
+        Assert.Equal(0, sales.interiorObj[2].clothCode);
+        Assert.Equal(new[] { 1, -1 }, cloth.inventoryClothItemArr[..2].Select(i => i.clothCode));
+        Assert.Equal(1, cloth.inventoryClothItemArr[0].stateNum);
+        Assert.Equal((1, 0), (cloth.salesClothQueue[0].clothCode, cloth.salesClothQueue[0].inventoryIndex));
     }
 
     [Fact]
@@ -199,7 +215,10 @@ public class JobTests
         using var g = new Game();
         var cloth = g.Get<ClothManager>();
         var sales = g.Get<SalesManager>();
-        cloth.GetCloth(0);
+        GameManager.gameManager.GetGold(2000);
+        sales.UpgradeLv(0);
+        for (int i = 0; i < 8; i++)
+            cloth.GetCloth(5);
         cloth.AddSalesClothQueue(0);
         sales.interiorObj[2].ClickInterior_Table();
         Assert.NotNull(sales.characterItem);
@@ -211,17 +230,17 @@ public class JobTests
         }
         Assert.True(talked);
         Assert.Single(sales.waitingCustomList);
-        Assert.Equal(-1, sales.interiorObj[2].clothCode);
         g.Wait(2);
         sales.interiorObj[0].ClickCounter();
         Assert.Equal("20s", sales.interiorObj[0].timeTx.text);
         g.Wait(19);
-        Assert.Equal("0", GameManager.gameManager.goldText.text);
+        Assert.Equal("299", GameManager.gameManager.goldText.text);
         g.Wait(2);
-        Assert.Empty(sales.waitingCustomList);
-        double paid = 300.0 * (1 + g.Get<CharacterManager>().CharacterEffect_Calculate(0));
-        Assert.Equal(Calculator.calculator.ChangeNumber(paid), GameManager.gameManager.goldText.text);
-        Assert.Equal("8/60", g.Get<Main>().userExpTx.text);
+        // 600 x (1 + the worker's 1% + the level 2 counter's 1%), and cloth 5's 16 exp
+        Assert.Equal("911", GameManager.gameManager.goldText.text);
+        Assert.Equal("446/480", g.Get<Main>().userExpTx.text);
+        // Every customer shown walks on: none is left at the door (an error would fail the test).
+        g.Wait(1000);
     }
 
     [Fact]
@@ -399,13 +418,15 @@ public class JobTests
         Assert.True(top.wasMade);
         Assert.Equal("???", animation.clothMenuList.First(m => m.clothCode == 0).stateTx.text);
         top.Click();
-        var worn = global::CharacterInfo.characterInfo.clothes_top[CharacterSetting_Canvas.ReturnTopCode(5)].center;
+        var worn = global::CharacterInfo.characterInfo.clothes_top[2].center;
         Assert.Same(worn, animation.girlSetting.body_centerSprite);
         animation.ClickPose(2);
         Assert.Equal("dance", animation.girlSetting.spineAnimationState.tracks[0].AnimationName);
+        animation.ClickMouth(3);
         animation.ClickBackground(3);
         using var r = g.Restart();
         Assert.Equal(5, r.Get<AnimationManager>().characterDisplayInfo[4]);
+        Assert.Same(global::CharacterInfo.characterInfo.mouth[3], r.Get<AnimationManager>().girlSetting.mouthSprite);
         Assert.Same(r.Get<AnimationManager>().backgroundSps[3], r.Get<AnimationManager>().backgroundImg.sprite);
     }
 
@@ -425,6 +446,7 @@ public class JobTests
     {
         using var g = new Game();
         Assert.Equal("1.23B", Calculator.calculator.ChangeNumber(1234567));
+        Assert.Equal("2.3A", Calculator.calculator.ChangeNumber(2300));
         Assert.Equal("01:02:05", Calculator.calculator.TimeTextIncludeHour(3725));
         GameManager.gameManager.GetGold(100);
         Assert.False(GameManager.gameManager.SpendGold(101));
@@ -439,9 +461,7 @@ public class JobTests
         for (int i = 0; i < 40; i++)
             Debug.Log("line " + i);
         g.Wait(0.02f);
-        Assert.Equal(30, GUI.labels.Count);
-        Assert.Contains("line 39", GUI.labels);
-        Assert.DoesNotContain("line 0", GUI.labels);
+        Assert.Equal(Enumerable.Range(10, 30).Select(i => "line " + i), GUI.labels);
     }
 
     [Fact]
