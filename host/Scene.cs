@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using ExitGames.Client.Photon.Chat;
 using Spine;
 using Spine.Unity;
@@ -150,7 +151,7 @@ public class Scene
         if (IsSerializableClass(type))
             return Activator.CreateInstance(type);
         if (type == typeof(GameObject))
-            return prefabs.TryGetValue(key, out var types) ? Prefab(name, types) : Child(owner, name);
+            return prefabs.TryGetValue(key, out var types) ? Prefab(name, types) : Child(owner, name, !StartsClosed(name));
         if (typeof(Component).IsAssignableFrom(type) && (IsEngine(type) || partTypes.Contains(type)))
         {
             var child = Child(owner, name);
@@ -173,11 +174,19 @@ public class Scene
         return null;
     }
 
-    static GameObject Child(GameObject owner, string name)
+    static GameObject Child(GameObject owner, string name, bool active = true)
     {
         var child = new GameObject(name);
         child.transform.SetParentQuietly(owner.transform);
+        child.SetActive(active);
         return child;
+    }
+
+    /// <summary>Popups, windows, the new-achievement icon and a menu's pages after the first start
+    /// closed, as the scene has them; the scripts open them.</summary>
+    static bool StartsClosed(string name)
+    {
+        return Regex.IsMatch(name, @"popup|window|newIcon|MenuList\[[1-9]", RegexOptions.IgnoreCase);
     }
 
     GameObject Prefab(string name, Type[] types)
@@ -390,6 +399,7 @@ public class Scene
         var demo = Add<VVClickEffectDemo>();
         demo.gameObject.AddComponent<Camera>();
         demo.effectHolder = Add<VVClickEffect>();
+        Add<VVRotateSelf>();
         demo.prefabs = new[] { "Sparkle", "Ring" }.Select(n => Prefab(n, prefabs["VVClickEffect._clickEffectPrefab"])).ToArray();
         ClickEffectHolder(demo.effectHolder);
     }

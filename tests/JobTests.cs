@@ -42,6 +42,7 @@ public class JobTests
     {
         using var g = new Game();
         var saveLoad = g.Get<SaveLoad>();
+        Assert.False(saveLoad.noticeErrorPopup.activeSelf);
         var refused = new[] { ("", "8글자 이하로 정해주세요."), ("아홉글자아홉글자아", "8글자 이하로 정해주세요."), ("개새끼", "이름에 비속어가 포함되어있습니다."), ("a b", "이름에 특수문자가 포함되어있습니다."), ("곰이", "다른 닉네임을 선택해주세요.") };
         foreach (var (name, error) in refused)
         {
@@ -64,7 +65,9 @@ public class JobTests
     {
         using var g = new Game();
         var main = g.Get<Main>();
+        Assert.False(main.congratulateUserLvUpPopup.activeSelf);
         main.GetUserExp(60 + 120 + 10);
+        Assert.True(main.congratulateUserLvUpPopup.activeSelf);
         Assert.Equal(3, main.UserLv);
         Assert.Equal("10/240", main.userExpTx.text);
         Assert.Equal(10f / 240, main.userExpSlider.value, 4);
@@ -322,6 +325,7 @@ public class JobTests
         shop.BuyClothToggle();
         Assert.True(shop.clothMenuList[0].buyBt.interactable);
         Assert.False(shop.clothMenuList[1].buyBt.interactable);
+        Assert.False(shop.noticeBuyClothPopup.activeSelf);
         shop.clothMenuList[0].BuyCloth();
         Assert.Equal(20, GameManager.gameManager.Dia);
         Assert.Equal(77, g.Get<ClothManager>().inventoryClothItemArr[0].clothCode);
@@ -333,10 +337,11 @@ public class JobTests
     {
         using var g = new Game();
         var achievement = g.Get<Achievement>();
-        g.Wait(2.01f);
-        Assert.Equal(2, achievement.repeatAchievementCount[0]);
-        g.Get<Main>().GetUserExp(60);
+        Assert.False(achievement.newIcon.activeSelf);
+        g.Wait(60.01f);
+        Assert.Equal(60, achievement.repeatAchievementCount[0]);
         Assert.True(achievement.newIcon.activeSelf);
+        g.Get<Main>().GetUserExp(60);
         achievement.OpenPopup();
         Assert.False(achievement.newIcon.activeSelf);
         Assert.True(achievement.repeatRewardButton[2].interactable);
@@ -434,6 +439,7 @@ public class JobTests
     public void Job20_EscapeOpensTheQuitPopupAndQuitEndsTheGame()
     {
         using var g = new Game();
+        Assert.False(g.Get<Main>().quitGamePopup.activeSelf);
         Input.Press(KeyCode.Escape);
         g.Wait(0.02f);
         Assert.True(g.Get<Main>().quitGamePopup.activeSelf);
@@ -479,8 +485,13 @@ public class JobTests
         Click(10, Screen.height - 110);
         Click(10, Screen.height - 170);
         Assert.Equal("Ring", holder.clickEffectPrefab.name);
+        var turning = g.Get<VVRotateSelf>().transform;
+        Assert.True(turning.eulerAngles.y > 0);
         Click(150, 100);
         Assert.Equal(0, Time.timeScale);
+        float paused = turning.eulerAngles.y;
+        g.Wait(1);
+        Assert.Equal(paused, turning.eulerAngles.y);
     }
 
     static void Click(float x, float y)
