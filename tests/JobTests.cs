@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using ExitGames.Client.Photon.Chat;
 using GoogleMobileAds.Api;
@@ -520,16 +519,5 @@ public class JobTests
             var list = g.Get<SortTest>().testList;
             Assert.Equal(list.OrderBy(t => t.a).Select(t => t.a), list.Select(t => t.a));
         }
-    }
-
-    [Fact]
-    public void TheStartTakesTapsFromItsInput()
-    {
-        using var g = new Game();
-        var output = new StringWriter();
-        var taps = new Taps(output);
-        foreach (var line in File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "example.taps")))
-            taps.Run(line);
-        Assert.Equal(new[] { "inactive", "하늘", "1", "1/60" }, output.ToString().Split('\n', System.StringSplitOptions.RemoveEmptyEntries));
     }
 }

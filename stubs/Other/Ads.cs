@@ -1,7 +1,6 @@
 // Stand-ins for Unity Ads and Google Mobile Ads (ad services, not rebuilt): a rewarded video plays
 // to the end at once; a banner keeps whether it is shown.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.Advertisements
 {
@@ -47,11 +46,8 @@ namespace GoogleMobileAds.Api
     {
         public class Builder
         {
-            readonly Dictionary<string, string> extras = new Dictionary<string, string>();
-
             public Builder AddExtra(string key, string value)
             {
-                extras[key] = value;
                 return this;
             }
 

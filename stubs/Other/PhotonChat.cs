@@ -48,13 +48,7 @@ namespace ExitGames.Client.Photon.Chat
 
     public class ChatChannel
     {
-        public readonly string Name;
         public readonly List<object> Messages = new List<object>();
-
-        public ChatChannel(string name)
-        {
-            Name = name;
-        }
     }
 
     public interface IChatClientListener
@@ -76,7 +70,7 @@ namespace ExitGames.Client.Photon.Chat
         readonly IChatClientListener listener;
         readonly Queue<Action> pending = new Queue<Action>();
         readonly Dictionary<string, ChatChannel> channels = new Dictionary<string, ChatChannel>();
-        public string UserId;
+        internal string UserId;
         public ChatState State = ChatState.Uninitialized;
 
         public ChatClient(IChatClientListener listener)
@@ -124,7 +118,7 @@ namespace ExitGames.Client.Photon.Chat
         public bool Subscribe(string[] channelNames, int messagesFromHistory)
         {
             foreach (var name in channelNames)
-                channels[name] = new ChatChannel(name);
+                channels[name] = new ChatChannel();
             var results = Array.ConvertAll(channelNames, n => true);
             pending.Enqueue(() => listener.OnSubscribed(channelNames, results));
             return true;

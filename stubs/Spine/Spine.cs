@@ -1,5 +1,5 @@
 // Stand-in for the Spine runtime (a renderer, not rebuilt): a skeleton holds named slots, skins keep
-// the attachments set on them, a remapped clone carries its sprite, and the animation state keeps
+// the attachments set on them, a remapped clone is a new attachment, and the animation state keeps
 // what plays on each track. Nothing is drawn.
 using System;
 using System.Collections.Generic;
@@ -9,12 +9,8 @@ namespace Spine
 {
     public class Attachment
     {
-        public string Name;
-        public Sprite sprite;
-
         public Attachment(string name)
         {
-            Name = name;
         }
     }
 
@@ -60,7 +56,6 @@ namespace Spine
     public class Skeleton
     {
         public SkeletonData Data;
-        public Skin Skin;
 
         public Skeleton(SkeletonData data)
         {
@@ -74,7 +69,6 @@ namespace Spine
 
         public void SetSkin(Skin newSkin)
         {
-            Skin = newSkin;
         }
 
         public void SetSlotsToSetupPose()
@@ -85,7 +79,6 @@ namespace Spine
     public class TrackEntry
     {
         public string AnimationName;
-        public bool Loop;
     }
 
     public class AnimationState
@@ -94,7 +87,7 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            return tracks[trackIndex] = new TrackEntry { AnimationName = animationName, Loop = loop };
+            return tracks[trackIndex] = new TrackEntry { AnimationName = animationName };
         }
     }
 }
@@ -102,30 +95,26 @@ namespace Spine
 namespace Spine.Unity
 {
     [AttributeUsage(AttributeTargets.Field)]
-    public class SpineAnimation : PropertyAttribute
+    public class SpineAnimation : Attribute
     {
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public class SpineSlot : PropertyAttribute
+    public class SpineSlot : Attribute
     {
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public class SpineSkin : PropertyAttribute
+    public class SpineSkin : Attribute
     {
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public class SpineAttachment : PropertyAttribute
+    public class SpineAttachment : Attribute
     {
         public SpineAttachment(bool currentSkinOnly = true, string slotField = "", string skinField = "")
         {
         }
-    }
-
-    public class PropertyAttribute : Attribute
-    {
     }
 
     public class AtlasAssetBase : ScriptableObject
@@ -178,7 +167,7 @@ namespace Spine.Unity.Modules.AttachmentTools
     {
         public static Attachment GetRemappedClone(this Attachment o, Sprite sprite, Material sourceMaterial, bool premultiplyAlpha = true, bool cloneMeshesAsLinked = true, bool cloneBoundingBoxes = false)
         {
-            return new Attachment(o.Name) { sprite = sprite };
+            return new Attachment(null);
         }
     }
 

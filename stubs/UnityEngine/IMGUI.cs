@@ -30,11 +30,8 @@ namespace UnityEngine
 
     public class GUIContent
     {
-        public string text;
-
         public GUIContent(string text)
         {
-            this.text = text;
         }
     }
 

@@ -28,19 +28,9 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return o != null;
-        }
-
         public override bool Equals(object other)
         {
             return other is Object o ? this == o : other == null && destroyed;
-        }
-
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
         }
 
         public override string ToString()
@@ -145,7 +135,7 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (var c in components)
                 if (type.IsInstanceOfType(c) && !c.destroyed)
@@ -201,7 +191,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessageUpwards(string methodName, object value) { go.SendMessageUpwards(methodName, value); }
     }
 
@@ -245,12 +234,6 @@ namespace UnityEngine
                 if (c.root == routine)
                     c.done = true;
         }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-                routine.done = true;
-        }
     }
 
     public class Transform : Component, IEnumerable
@@ -267,7 +250,7 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        public void SetParent(Transform newParent)
+        internal void SetParent(Transform newParent)
         {
             Player.ChangeHierarchy(gameObject, () => SetParentQuietly(newParent));
         }

@@ -21,7 +21,7 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> toStart = new List<MonoBehaviour>();
         static readonly List<Object> toDestroy = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static readonly string[] frameMessages = { "FixedUpdate", "Update", "LateUpdate", "OnGUI" };
+        static readonly string[] frameMessages = { "FixedUpdate", "Update", "OnGUI" };
 
         /// <summary>Empties the scene and the clock, as a new play session starts.</summary>
         internal static void Reset()
@@ -158,7 +158,6 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             var c = new Coroutine { owner = owner, root = routine };
-            c.stack.Push(routine);
             coroutines.Add(c);
             c.Step();
             return c;
@@ -329,73 +328,36 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator root;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         double resumeTime;
         int resumeFrame;
-        Coroutine waitFor;
 
         internal bool Ready()
         {
-            if (waitFor != null)
-                return waitFor.done;
             return Time.frameCount >= resumeFrame && Time.now >= resumeTime - 1e-6;
         }
 
         internal void Step()
         {
-            waitFor = null;
-            while (!done)
+            try
             {
-                var top = stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    done = true;
-                    return;
-                }
-                if (!moved)
-                {
-                    stack.Pop();
-                    if (stack.Count == 0)
-                        done = true;
-                    continue;
-                }
-                switch (top.Current)
-                {
-                    case WaitForSeconds w:
-                        resumeTime = Time.now + w.seconds;
-                        resumeFrame = Time.frameCount + 1;
-                        return;
-                    case IEnumerator nested:
-                        stack.Push(nested);
-                        continue;
-                    case Coroutine other:
-                        waitFor = other;
-                        return;
-                    default:
-                        resumeTime = 0;
-                        resumeFrame = Time.frameCount + 1;
-                        return;
-                }
+                done = !root.MoveNext();
             }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                done = true;
+            }
+            resumeTime = root.Current is WaitForSeconds w ? Time.now + w.seconds : 0;
+            resumeFrame = Time.frameCount + 1;
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 

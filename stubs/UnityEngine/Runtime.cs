@@ -14,9 +14,8 @@ namespace UnityEngine
         internal static double now;
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
-        public static float time { get { return (float)now; } }
         public static float realtimeSinceStartup { get; private set; }
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
 
         internal static void Reset()
         {
@@ -38,7 +37,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Return = 13,
         Escape = 27,
         KeypadEnter = 271,
@@ -76,14 +74,14 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>Whether log lines are printed to the console; the host turns it on.</summary>
+        /// <summary>Whether log lines are printed to the console; on unless the tests turn it off.</summary>
         internal static bool echo = true;
 
         public static void Log(object message) { Write(message, LogType.Log); }
         public static void LogWarning(object message) { Write(message, LogType.Warning); }
         public static void LogError(object message) { Write(message, LogType.Error); }
 
-        public static void LogException(Exception exception)
+        internal static void LogException(Exception exception)
         {
             Write(exception.GetType().Name + ": " + exception.Message + "\n" + exception.StackTrace, LogType.Exception);
         }

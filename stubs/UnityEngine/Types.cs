@@ -16,7 +16,6 @@ namespace UnityEngine
         }
 
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public override string ToString() { return "(" + x + ", " + y + ")"; }
     }
 
@@ -82,7 +81,7 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public bool Contains(Vector2 point)
+        internal bool Contains(Vector2 point)
         {
             return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
         }
@@ -117,7 +116,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
+        internal Type m_Type0;
 
         public RequireComponent(Type requiredComponent)
         {
@@ -139,14 +138,11 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        Color[] pixels;
-
         public Texture2D(int width, int height)
         {
-            pixels = new Color[width * height];
         }
 
-        public void SetPixels(Color[] colors) { pixels = colors; }
+        public void SetPixels(Color[] colors) { }
         public void Apply() { }
     }
 

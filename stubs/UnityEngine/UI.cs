@@ -1,5 +1,5 @@
 // Stand-in for Unity UI (UnityEngine.UI) and its event system: the components keep their state.
-// A Slider clamps its value to its range; nothing is drawn.
+// A Slider clamps its value to 0..1; nothing is drawn.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.EventSystems
@@ -62,13 +62,11 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         [SerializeField] float m_Value;
-        public float minValue = 0f;
-        public float maxValue = 1f;
 
         public float value
         {
             get { return m_Value; }
-            set { m_Value = value < minValue ? minValue : value > maxValue ? maxValue : value; }
+            set { m_Value = value < 0 ? 0 : value > 1 ? 1 : value; }
         }
     }
 
@@ -78,11 +76,7 @@ namespace UnityEngine.UI
         public string text { get { return m_Text; } set { m_Text = value; } }
     }
 
-    public class LayoutGroup : UIBehaviour
-    {
-    }
-
-    public class GridLayoutGroup : LayoutGroup
+    public class GridLayoutGroup : UIBehaviour
     {
     }
 }
