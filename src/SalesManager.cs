@@ -459,7 +459,8 @@ public class SalesManager : MonoBehaviour
             int clothCode = waitingCustomList[0].clothCode;
             double value = clothManager.clothItemInfo[clothCode].salesCost;
             // The payout is the cloth's salesCost scaled by the counter character's calculate
-            // bonus plus the counter's level bonus. This requires interiorObj[0].characterItem to be set.
+            // bonus plus the counter's level bonus. This requires interiorObj[0].characterItem to
+            // be set.
             double result = value * (1 + characterManager.CharacterEffect_Calculate(interiorObj[0].characterItem.characterCode)
                 + counterEffect[interiorObj[0].lv]);
             GameManager.gameManager.GetGold(result);
