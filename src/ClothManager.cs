@@ -1276,6 +1276,8 @@ public class ClothManager : MonoBehaviour
             inventoryClothItemArr[salesClothQueue[0].inventoryIndex].clothCount -= 1;
             SetCloth(salesClothQueue[0].inventoryIndex);
             wearingManager.AddWearingClothInventory(salesClothQueue[0].inventoryIndex);
+            inventoryClothItemArr[salesClothQueue[0].inventoryIndex].Display();
+            salesClothQueue[0].Display();
             
 
             if (salesClothQueue[0].clothCount <= 0)

@@ -199,6 +199,7 @@ public class JobTests
         Assert.Equal(2, sales.interiorObj[2].clothCode);
         Assert.Equal(2, cloth.salesClothQueue[0].clothCount);
         Assert.Equal(2, cloth.inventoryClothItemArr[0].clothCount);
+        Assert.Equal(("2", "2"), (cloth.inventoryClothItemArr[0].countTx.text, cloth.salesClothQueue[0].clothCountTx.text));
         Assert.Equal(1, cloth.inventoryClothItemArr[0].stateNum);
         for (int sold = 0; sold < 3; sold++)
         {
