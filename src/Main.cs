@@ -48,7 +48,7 @@ public class Main : MonoBehaviour
     /// <summary>
     /// The Escape key opens the quit popup only when it is not already showing.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
@@ -185,8 +185,9 @@ public class Main : MonoBehaviour
     public void GetUserExp(double exp)
     {
         userExp += exp;
-        // Loops so one large gain can pass several levels, carrying the leftover exp each time.
-        while (userExp >= expArr[userLv])
+        // Loops so one large gain can pass several levels, carrying the leftover exp each time, up
+        // to the last level in expArr.
+        while (userLv < expArr.Length - 1 && userExp >= expArr[userLv])
         {
             userExp -= expArr[userLv];
             userLv++;

@@ -72,6 +72,7 @@ public class SalesCustom : MonoBehaviour
 		{
 			transform.position = new Vector3(-2.6f, 1.3f, 0);
 			isBuy = false;
+			count = 0;
 			isMove = true;
 			m = Move();
 			StartCoroutine(m);

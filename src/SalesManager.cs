@@ -40,15 +40,15 @@ public class SalesManager : MonoBehaviour
 
     float[] doorTableUpgradeRate =
     {
-        0, 0.33f, 0.51f, 0.76f, 1.16f, 1.75f, 2.64f, 0, 5.95f, 8.84f,
-        13.14f, 19.54f, 0, 43.17f, 64.18f, 95.41f, 141.83f, 0, 313.44f, 465.96f, 692.7f, 1029.75f,
-        0, 2275.7f, 3383.04f 
+        0, 0.33f, 0.51f, 0.76f, 1.16f, 1.75f, 2.64f, 4.295f, 5.95f, 8.84f,
+        13.14f, 19.54f, 31.355f, 43.17f, 64.18f, 95.41f, 141.83f, 227.635f, 313.44f, 465.96f, 692.7f, 1029.75f,
+        1652.725f, 2275.7f, 3383.04f
     };
     float[] counterUpgradeRate =
     {
-        0, 0.17f, 0.25f, 0.38f, 0.58f, 0.87f, 1.32f, 0, 2.97f, 4.42f,
-        6.57f, 9.77f, 0, 21.59f, 32.09f, 47.7f, 70.92f, 0, 156.72f, 232.98f, 346.35f, 514.88f,
-        0, 1137.85f, 1691.52f
+        0, 0.17f, 0.25f, 0.38f, 0.58f, 0.87f, 1.32f, 2.145f, 2.97f, 4.42f,
+        6.57f, 9.77f, 15.68f, 21.59f, 32.09f, 47.7f, 70.92f, 113.82f, 156.72f, 232.98f, 346.35f, 514.88f,
+        826.365f, 1137.85f, 1691.52f
     };
     float[] doorTableEffect = new float[26];
     float[] counterEffect = new float[26];
@@ -562,8 +562,8 @@ public class SalesManager : MonoBehaviour
             else  //업그레이드
             {
                 // doorTableUpgradeRate has 25 entries, so level 25 and above read as max level
-                // with cost 0. The zero entries at 7, 12, 17 and 22 belong to levels whose next
-                // step is paid in gems.
+                // with cost 0. The entries at 8, 13, 18 and 23 are not read, as those steps are
+                // paid in gems.
                 if (interiorObj[i].lv >= doorTableUpgradeRate.Length) //최대레벨
                 {
                     interiorCostArr[i] = 0;

@@ -71,6 +71,9 @@ public class JobTests
         Assert.Equal("10/240", main.userExpTx.text);
         Assert.Equal(10f / 240, main.userExpSlider.value, 4);
         Assert.Equal("레벨업!\n축하합니다!\nLv.2 -> Lv.3", main.congratulateUserLvUpTx.text);
+        // Past the last level the exp is kept and the level stays at 100.
+        main.GetUserExp(main.expArr.Sum());
+        Assert.Equal(100, main.UserLv);
     }
 
     [Fact]
@@ -260,6 +263,13 @@ public class JobTests
         sales.UpgradeLv(0);
         Assert.Equal(2, sales.interiorObj[0].lv);
         Assert.Equal("옷 판매가격 +1% -> +2%", sales.upgradeInteriorExplainTx[0].text);
+        // The step before a dia level is paid in gold too: 10000 x 4.295 for the door at level 7.
+        sales.interiorObj[1].lv = 7;
+        GameManager.gameManager.GetGold(42950);
+        sales.InteriorBt_Interactable();
+        sales.UpgradeLv(1);
+        Assert.Equal(8, sales.interiorObj[1].lv);
+        Assert.Equal("299", GameManager.gameManager.goldText.text);
     }
 
     [Fact]

@@ -103,6 +103,29 @@ public class RuleTests
     }
 
     [Fact]
+    public void ACustomerTriesRack2OnEveryWalk()
+    {
+        using var g = new Game();
+        var sales = g.Get<SalesManager>();
+        sales.interiorObj[4].lv = 1;
+        // The spawn loop never shows the last pooled customer, so only these two walks move it.
+        var custom = sales.salesCustomList[9];
+        for (int walk = 0; walk < 2; walk++)
+        {
+            custom.gameObject.SetActive(true);
+            g.Wait(0.1f);
+            custom.StartMove();
+            bool toldEmpty = false;
+            for (int i = 0; i < 400 && custom.gameObject.activeSelf; i++)
+            {
+                g.Wait(0.1f);
+                toldEmpty |= custom.wordBubbleSp.gameObject.activeSelf && custom.transform.localPosition.x < -2.5f;
+            }
+            Assert.True(toldEmpty);
+        }
+    }
+
+    [Fact]
     public void AWorkerKeepsExpAtItsCapUntilTheCapIsRaised()
     {
         using var g = new Game().Rich();
