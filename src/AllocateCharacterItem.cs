@@ -67,9 +67,10 @@ public class AllocateCharacterItem : MonoBehaviour {
         if(characterCode > -1) {
             cancelBt.gameObject.SetActive(true);
             characterImg.sprite = characterManager.characterInfo[characterCode].characterSp;
-            // Only turns the current rank on and never hides the others, so a reused slot can show
-            // an old rank too.
-            rankObj[characterManager.characterInfo[characterCode].rank - 1].gameObject.SetActive(true);
+            // Only the current rank stays on, so a reused slot shows no old rank.
+            for(int a = 0; a < 3; a++) {
+                rankObj[a].gameObject.SetActive(a == characterManager.characterInfo[characterCode].rank - 1);
+            }
             if(stateNum == 0) {
                 stateImg.gameObject.SetActive(true);
             }else {

@@ -647,13 +647,17 @@ public class ClothManager : MonoBehaviour
 
         int watingCount = 0;
 
-        // Free making slots are filled from the waiting list only when fewer than two slots
-        // already hold a pooled character. Inactive waiting entries leave a slot empty without
+        // Free making slots are filled from the waiting list while any slot is free; a slot that
+        // holds a pooled character keeps it. Inactive waiting entries leave a slot empty without
         // using up a waiting character.
-        if(count < 2)
+        if(count < 3)
         {
-            for(int a = count; a < 3; a++)
+            for(int a = 0; a < 3; a++)
             {
+                if(makingClothCharacterArr[a].characterPoolingItem != null)
+                {
+                    continue;
+                }
                 if(materialManager.characterWaitingList.Count > watingCount)
                 {
                     if (materialManager.characterWaitingList[watingCount].gameObject.activeSelf)
@@ -1182,7 +1186,7 @@ public class ClothManager : MonoBehaviour
     public void DeleteSalesClothQueue(int num)
     {
         // A slot whose count has reached zero is cleared and saved, and the inventory is compacted
-        // again afterwards.
+        // again afterwards; a slot with units left is freed.
         if (inventoryClothItemArr[salesClothQueue[num].inventoryIndex].clothCount == 0)
         {
             inventoryClothItemArr[salesClothQueue[num].inventoryIndex].isWearableSp.gameObject.SetActive(false);
@@ -1195,10 +1199,15 @@ public class ClothManager : MonoBehaviour
             inventoryClothItemArr[salesClothQueue[num].inventoryIndex].isWearableSp.gameObject.SetActive(false);
 
             SetCloth(salesClothQueue[num].inventoryIndex);
-            wearingManager.wearingClothInventoryArr[num].clothCode = -1;
-            wearingManager.wearingClothInventoryArr[num].stateNum = -1;
-            wearingManager.wearingClothInventoryArr[num].Display();
+            wearingManager.wearingClothInventoryArr[salesClothQueue[num].inventoryIndex].clothCode = -1;
+            wearingManager.wearingClothInventoryArr[salesClothQueue[num].inventoryIndex].stateNum = -1;
+            wearingManager.wearingClothInventoryArr[salesClothQueue[num].inventoryIndex].Display();
             OrderItems();
+        }
+        else
+        {
+            // Units the stack gained after it was queued can be put on sale again.
+            inventoryClothItemArr[salesClothQueue[num].inventoryIndex].stateNum = -1;
         }
         inventoryClothItemArr[salesClothQueue[num].inventoryIndex].Display();
         salesClothQueue[num].clothCode = -1;

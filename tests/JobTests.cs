@@ -182,6 +182,20 @@ public class JobTests
         Assert.InRange(cloth.inventoryClothItemArr[0].effectValue, 0f, 0.04f);
         Assert.Equal(5, g.Get<CharacterManager>().characterInfo[0].exp);
         Assert.Equal(1, cloth.clothItemInfo[0].wasMaking);
+        // A slot that finishes first takes the next waiting worker; the busy slot keeps its own.
+        g.Get<CharacterManager>().BuyCharacter(1);
+        cloth.MakingToggle();
+        materials.SetMaterialCount(1000, 4);
+        materials.SetMaterialCount(1100, 2);
+        for (int slot = 0; slot < 2; slot++)
+        {
+            cloth.ClickMakingCharacter(slot);
+            cloth.ClickMenu(0);
+            cloth.MakingCloth();
+            g.Wait(5);
+        }
+        g.Wait(22);
+        Assert.Equal(new[] { 0, 1, -1 }, cloth.makingClothCharacterArr.Select(m => m.characterCode));
     }
 
     [Fact]
@@ -213,6 +227,20 @@ public class JobTests
         Assert.Equal(new[] { 1, -1 }, cloth.inventoryClothItemArr[..2].Select(i => i.clothCode));
         Assert.Equal(1, cloth.inventoryClothItemArr[0].stateNum);
         Assert.Equal((1, 0), (cloth.salesClothQueue[0].clothCode, cloth.salesClothQueue[0].inventoryIndex));
+        // A stack that grows while queued is free to sell again once its queued units are sold.
+        cloth.GetCloth(2);
+        cloth.GetCloth(2);
+        cloth.inventoryClothItemArr[1].ClickItem();
+        cloth.SellCloth();
+        cloth.GetCloth(2);
+        for (int sold = 0; sold < 3; sold++)
+        {
+            sales.interiorObj[2].clothCode = -1;
+            cloth.PopSalesClothQueue();
+        }
+        Assert.Equal((2, 1), (cloth.inventoryClothItemArr[0].clothCode, cloth.inventoryClothItemArr[0].clothCount));
+        cloth.inventoryClothItemArr[0].ClickItem();
+        Assert.True(cloth.sellClothBt.interactable);
     }
 
     [Fact]
@@ -293,6 +321,10 @@ public class JobTests
         characters.allocatedCharacterItem.CancelBt();
         Assert.Equal(-1, characters.allocationCharacterNumArr[0]);
         Assert.Equal(2, materials.characterWaitingList.Count);
+        characters.BuyCharacter(6);
+        characters.allocateCharacterMenuList[6].Click();
+        Assert.Equal(new[] { false, true, false }, characters.allocatedCharacterItem.rankObj.Select(o => o.activeSelf));
+        characters.allocatedCharacterItem.CancelBt();
         using var r = g.Restart();
         Assert.Equal(3, r.Get<CharacterManager>().characterInfo[1].lv);
         Assert.Equal(-1, r.Get<CharacterManager>().allocationCharacterNumArr[0]);
