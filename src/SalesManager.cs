@@ -363,7 +363,18 @@ public class SalesManager : MonoBehaviour
             //손님 등장
             waitTime = DisplayCharacterTime();
             yield return new WaitForSeconds(waitTime);
+            // The index wraps when it reaches Count - 1, so the last pooled customer is never
+            // shown by this loop. It is checked after the wait, as salesCustomList shrinks and
+            // grows while customers move to and from the waiting queue.
+            if (num >= salesCustomList.Count - 1)
+                num = 0;
             SalesCustom custom = salesCustomList[num];
+            // A customer still out on the floor walks on; its turn passes.
+            if (custom.gameObject.activeSelf)
+            {
+                num++;
+                continue;
+            }
             custom.Display();
             custom.gameObject.SetActive(true);
             //잠시 대기
@@ -372,11 +383,6 @@ public class SalesManager : MonoBehaviour
             custom.StartMove();
 
             num++;
-            // The index wraps when it reaches Count - 1, so the last pooled customer is never
-            // shown by this loop. salesCustomList also shrinks and grows as customers move to and
-            // from the waiting queue.
-            if (num >= salesCustomList.Count - 1)
-                num = 0;
         }   
     }
 

@@ -126,6 +126,28 @@ public class RuleTests
     }
 
     [Fact]
+    public void NewCustomersComeOnlyFromThoseNotOnTheFloorAsThePoolShrinks()
+    {
+        using var g = new Game().Rich();
+        Random.InitState(7);
+        var cloth = g.Get<ClothManager>();
+        var sales = g.Get<SalesManager>();
+        for (int rack = 2; rack < 6; rack++)
+            sales.interiorObj[rack].lv = 10;
+        sales.interiorObj[1].lv = 25;
+        for (int i = 0; i < 30; i++)
+            cloth.GetCloth(2);
+        cloth.AddSalesClothQueue(0);
+        // Buyers fill the waiting queue and the counter serves one at a time; an error fails the test.
+        for (int i = 0; i < 300; i++)
+        {
+            g.Wait(1);
+            if (i % 21 == 0)
+                sales.interiorObj[0].ClickCounter();
+        }
+    }
+
+    [Fact]
     public void AWorkerKeepsExpAtItsCapUntilTheCapIsRaised()
     {
         using var g = new Game().Rich();
