@@ -1038,6 +1038,11 @@ public class ClothManager : MonoBehaviour
         if (index == -1)
         {
             index = TheEmptyIndex();
+            // With all slots taken the cloth has no room and is not kept.
+            if (index == -1)
+            {
+                return index;
+            }
         }
 
         inventoryClothItemArr[index].clothCode = code;

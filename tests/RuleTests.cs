@@ -148,6 +148,24 @@ public class RuleTests
     }
 
     [Fact]
+    public void AClothFinishedWithAFullInventoryStillFreesItsMakingSlot()
+    {
+        using var g = new Game().Rich();
+        var cloth = g.Get<ClothManager>();
+        for (int i = 0; i < cloth.inventoryClothItemArr.Length; i++)
+            cloth.GetCloth(0);
+        cloth.clothMenuList[0].BuyClothDesign();
+        g.Get<MaterialManager>().SetMaterialCount(1000, 2);
+        g.Get<MaterialManager>().SetMaterialCount(1100, 1);
+        cloth.makingToggle.isOn = true;
+        cloth.MakingToggle();
+        cloth.ClickMakingCharacter(0);
+        cloth.MakingCloth();
+        g.Wait(31);
+        Assert.Equal(-1, cloth.makingClothCharacterArr[0].clothCode);
+    }
+
+    [Fact]
     public void AWorkerKeepsExpAtItsCapUntilTheCapIsRaised()
     {
         using var g = new Game().Rich();
