@@ -6,7 +6,8 @@ public class Ads : MonoBehaviour
 {
     private string appId = "ca-app-pub-0000000000000000~0000000000"; //광고 엡 id
     public SaveLoad saveLoad;
-    private BannerView bannerView;
+    // Static with the flag below, so an Ads made after the banner was set shows and hides it too.
+    private static BannerView bannerView;
 
     //배너
     private static bool isAdsBannerSet = false;
@@ -29,8 +30,6 @@ public class Ads : MonoBehaviour
     //배너 가리기
     public void BannerHide()
     {
-        // This assumes RequestBanner has already run on this instance. If another instance made
-        // the banner, bannerView is still null here.
         bannerView.Hide();
     }
 

@@ -689,8 +689,8 @@ public class AnimationManager : MonoBehaviour
         //0=girl, 1=boy, 2=fatGirl, 3=fatBoy
         if (num < 4)
         {
-            // Re-selecting the current character (including from Load) keeps the loaded values in
-            // characterDisplayInfo.
+            // Re-selecting the current character (including from Load) keeps the values in
+            // characterDisplayInfo, which the Set methods and a switch of character keep current.
             if(characterNum == num)
             {
                 for (int i = 0; i < tempCharacterDisplayInfo.Length; i++)
@@ -734,6 +734,7 @@ public class AnimationManager : MonoBehaviour
                     tempCharacterDisplayInfo[0] = 15;
                     tempCharacterDisplayInfo[2] = 10;
                 }
+                characterDisplayInfo = tempCharacterDisplayInfo;
             }
         }
 
@@ -910,7 +911,7 @@ public class AnimationManager : MonoBehaviour
 
     /// <summary>
     /// Each Set method writes one key made of a fixed prefix plus the slot number, so each slot
-    /// keeps its own values.
+    /// keeps its own values, and keeps characterDisplayInfo in step with the shown look.
     /// </summary>
     public void SetCharacterType(int _slotNum, int _code)
     {
@@ -920,18 +921,22 @@ public class AnimationManager : MonoBehaviour
     public void SetHair(int _slotNum, int _code)
     {
         ObscuredPrefs.SetInt("AniCharacterHair" + _slotNum, _code);
+        characterDisplayInfo[0] = _code;
     }
     public void SetHairColor(int _slotNum, int _code)
     {
         ObscuredPrefs.SetInt("AniCharacterHairColor" + _slotNum, _code);
+        characterDisplayInfo[1] = _code;
     }
     public void SetEye(int _slotNum, int _code)
     {
         ObscuredPrefs.SetInt("AniCharacterEye" + _slotNum, _code);
+        characterDisplayInfo[2] = _code;
     }
     public void SetEyeColor(int _slotNum, int _code)
     {
         ObscuredPrefs.SetInt("AniCharacterEyeColor" + _slotNum, _code);
+        characterDisplayInfo[3] = _code;
     }
     public void SetMouth(int _slotNum, int _code)
     {
@@ -941,16 +946,19 @@ public class AnimationManager : MonoBehaviour
     public void SetTop(int _slotNum, int _code)
     {
         ObscuredPrefs.SetInt("AniCharacterTop" + _slotNum, _code);
+        characterDisplayInfo[4] = _code;
     }
 
     public void SetPants(int _slotNum, int _code)
     {
         ObscuredPrefs.SetInt("AniCharacterPants" + _slotNum, _code);
+        characterDisplayInfo[5] = _code;
     }
 
     public void SetShoes(int _slotNum, int _code)
     {
         ObscuredPrefs.SetInt("AniCharacterShoes" + _slotNum, _code);
+        characterDisplayInfo[6] = _code;
     }
 
     public void SetBackground(int _slotNum, int _num)

@@ -240,6 +240,12 @@ public class ChatManager : MonoBehaviour, IChatClientListener
 
     public void OnPrivateMessage(string sender, object message, string channelName)
     {
+        // A ban is taken only from the operators' names, which SaveLoad.SetUserName keeps from
+        // players.
+        if (sender != "루리" && sender != "곰이" && sender != "팡이" && sender != "곰이팡이")
+        {
+            return;
+        }
         string loadMessage = message.ToString();
         banTime = int.Parse(loadMessage);
 

@@ -1,7 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class ChatMessage : MonoBehaviour
+[System.Serializable]
+public class ChatMessage
 {
     public Text textObject;
     public Text nameText;

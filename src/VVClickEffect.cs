@@ -165,7 +165,7 @@ public class VVClickEffect : MonoBehaviour
     {
         return (clickEffectPrefab != null)
             && (clickEffectPrefab.GetComponent<ParticleSystem>() != null)
-            && (GetComponent<VVClickEffectHide>() != null);
+            && (clickEffectPrefab.GetComponent<VVClickEffectHide>() != null);
     }
     #endregion
 

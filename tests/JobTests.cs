@@ -416,7 +416,12 @@ public class JobTests
         Assert.Equal(new object[] { "00ch.3" }, channel.Messages);
         chat.OpenChatWindow();
         Assert.True(chat.chatWindow.activeSelf);
-        chat.OnPrivateMessage("admin", "3", "ch.2");
+        chat.OnPrivateMessage("하늘", "3", "ch.2");
+        chat.inputFieldChat.text = "hi";
+        chat.OnClickSend();
+        g.Wait(0.1f);
+        Assert.Equal("hi", chat.latestMessage.text);
+        chat.OnPrivateMessage("곰이", "3", "ch.2");
         chat.inputFieldChat.text = "hello";
         Input.Press(KeyCode.Return);
         chat.OnEnterSend();
@@ -433,6 +438,11 @@ public class JobTests
         Assert.True(BannerView.last.shown);
         g.Get<SaveLoad>().ChangeToOutGame();
         Assert.False(BannerView.last.shown);
+        // An Ads made after the banner was set shows the same banner.
+        var later = new GameObject("Ads").AddComponent<Ads>();
+        g.Wait(0.1f);
+        later.BannerShow();
+        Assert.True(BannerView.last.shown);
     }
 
     [Fact]
@@ -475,6 +485,14 @@ public class JobTests
         Assert.Equal(5, r.Get<AnimationManager>().characterDisplayInfo[4]);
         Assert.Same(global::CharacterInfo.characterInfo.mouth[3], r.Get<AnimationManager>().girlSetting.mouthSprite);
         Assert.Same(r.Get<AnimationManager>().backgroundSps[3], r.Get<AnimationManager>().backgroundImg.sprite);
+        // Tapping the shown character again keeps the look chosen since, as the slot saved it.
+        var again = r.Get<AnimationManager>();
+        again.ClickHair(3);
+        again.ClickCharacter(0);
+        Assert.Same(global::CharacterInfo.characterInfo.hair[3].front_hair[0], again.girlSetting.front_hairSprite);
+        again.ClickCharacter(1);
+        again.ClickCharacter(1);
+        Assert.Same(global::CharacterInfo.characterInfo.boyHair[0].front_hair[0], again.boySetting.front_hairSprite);
     }
 
     [Fact]
@@ -517,6 +535,7 @@ public class JobTests
     {
         using var g = new Game("VVClickEffectDemo");
         var holder = g.Get<VVClickEffect>();
+        Assert.True(holder.IsConfigOK());
         Click(400, 600);
         Assert.Equal(2, holder.transform.childCount);
         g.Wait(1.1f);

@@ -94,7 +94,7 @@ public class RuleTests
     {
         using var g = new Game();
         var chat = g.Get<ChatManager>();
-        chat.OnPrivateMessage("admin", "2", "ch.1");
+        chat.OnPrivateMessage("곰이", "2", "ch.1");
         g.Wait(2.1f);
         chat.inputFieldChat.text = "hi";
         chat.OnClickSend();

@@ -192,7 +192,7 @@ namespace Spine.Unity.Examples
         public void SelectClothes_Top(int code, bool isCustomer)
         {
             Clothes_Top top = global::CharacterInfo.characterInfo.clothes_top[isCustomer ? code : CharacterSetting_Canvas.ReturnTopCode(code)];
-            body_centerSprite = top.center;
+            body_centerSprite = OrNothing(top.center);
             left_shoulderSprite = OrNothing(top.left_shoulder_sleeveless);
             right_shoulderSprite = OrNothing(top.right_shoulder_sleeveless);
             left_arm1Sprite = OrNothing(top.left_arm1);

@@ -240,7 +240,14 @@ namespace Spine.Unity.Examples
         public void SelectClothes_Top(int code)
         {
             clothes_topCode = code;
-            body_centerSprite =  CharacterInfo.characterInfo.boyClothes_top[code].center;
+            if ((CharacterInfo.characterInfo.boyClothes_top[code].center != null))
+            {
+                body_centerSprite = CharacterInfo.characterInfo.boyClothes_top[code].center;
+            }
+            else
+            {
+                body_centerSprite = CharacterInfo.characterInfo.nothing;
+            }
  
             // A part the top does not have gets the shared "nothing" sprite. This clears the slot
             // instead of leaving the previous top's sleeve or arm in place.

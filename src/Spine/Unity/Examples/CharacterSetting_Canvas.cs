@@ -249,7 +249,14 @@ namespace Spine.Unity.Examples {
 
 
 			clothes_topCode = a;
-			body_centerSprite = global::CharacterInfo.characterInfo.clothes_top[a].center;
+			if (global::CharacterInfo.characterInfo.clothes_top[a].center != null)
+			{
+				body_centerSprite = global::CharacterInfo.characterInfo.clothes_top[a].center;
+			}
+			else
+			{
+				body_centerSprite = global::CharacterInfo.characterInfo.nothing;
+			}
 
 
 			//어깨 옷 

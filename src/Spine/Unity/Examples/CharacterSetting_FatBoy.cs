@@ -193,7 +193,11 @@ namespace Spine.Unity.Examples {
 		public void SelectClothes_Top(int code){
 			clothes_topCode = code;
 
-			body_centerSprite = CharacterInfo.characterInfo.fatBoyClothes_top[code].center;
+			if(CharacterInfo.characterInfo.fatBoyClothes_top[code].center != null){
+				body_centerSprite = CharacterInfo.characterInfo.fatBoyClothes_top[code].center;
+			}else{
+				body_centerSprite = CharacterInfo.characterInfo.nothing;
+			}
 
 			if(CharacterInfo.characterInfo.fatBoyClothes_top[code].left_shoulder_sleeveless != null){
 				left_shoulderSprite = CharacterInfo.characterInfo.fatBoyClothes_top[code].left_shoulder_sleeveless;

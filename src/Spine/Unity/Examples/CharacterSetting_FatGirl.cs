@@ -182,7 +182,11 @@ namespace Spine.Unity.Examples {
 		public void SelectClothes_Top(int code){
 			clothes_topCode = code;
 
-			body_centerSprite = CharacterInfo.characterInfo.fatGirlClothes_top[code].center;
+			if(CharacterInfo.characterInfo.fatGirlClothes_top[code].center != null){
+				body_centerSprite = CharacterInfo.characterInfo.fatGirlClothes_top[code].center;
+			}else{
+				body_centerSprite = CharacterInfo.characterInfo.nothing;
+			}
 
 			if(CharacterInfo.characterInfo.fatGirlClothes_top[code].left_shoulder_sleeveless != null){
 				left_shoulderSprite = CharacterInfo.characterInfo.fatGirlClothes_top[code].left_shoulder_sleeveless;
