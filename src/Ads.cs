@@ -73,8 +73,7 @@ public class Ads : MonoBehaviour
     {
         // The int overload of Random.Range excludes the upper bound, so the reward is between 1
         // and 5 diamonds.
-        int rand = Random.Range(1, 6);
-        return rand;
+        return Random.Range(1, 6);
     }
 
     void HandleShowResult(ShowResult result)

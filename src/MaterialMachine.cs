@@ -269,13 +269,13 @@ public class MaterialMachine : MonoBehaviour
 	public void DisplayCharacter()
     {
         characterDisplayInfo = characterManager.CharacterDisplayInfo(characterItem.characterCode);
-        characterImgs.SelectEyes(characterDisplayInfo[0]);
-        characterImgs.SelectEyesColor(characterDisplayInfo[1]);
-        characterImgs.SelectHair(characterDisplayInfo[2]);
-        characterImgs.SelectHairColor(characterDisplayInfo[3]);
-        characterImgs.SelectClothes_Top(characterDisplayInfo[4],false);
-        characterImgs.SelectClothes_Pants(characterDisplayInfo[5],false);
-        characterImgs.SelectClothes_Shoes(characterDisplayInfo[6],false);
+        characterImgs.SelectEyes(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Eyes]);
+        characterImgs.SelectEyesColor(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Eyes_Color]);
+        characterImgs.SelectHair(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Hair]);
+        characterImgs.SelectHairColor(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Hair_Color]);
+        characterImgs.SelectClothes_Top(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Cloth_Top],false);
+        characterImgs.SelectClothes_Pants(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Cloth_Pants],false);
+        characterImgs.SelectClothes_Shoes(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Cloth_Shoes],false);
         characterImgs.Apply();
         characterImgs.gameObject.SetActive(true);
         characterEffectImg.sprite = characterManager.characterEffectSp[characterManager.characterInfo[characterItem.characterCode].effectCode];
@@ -396,8 +396,7 @@ public class MaterialMachine : MonoBehaviour
  
     private float RandomNum()
     {
-        float randNum = Random.Range(0f, 1f);
-        return randNum;
+        return Random.Range(0f, 1f);
     }
 
     private int CreateMaterialNum()

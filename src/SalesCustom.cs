@@ -62,8 +62,7 @@ public class SalesCustom : MonoBehaviour
 
 	int RandomNum()
 	{
-		int num = Random.Range(1, 11);
-		return num;
+		return Random.Range(1, 11);
 	}
 
 	public void StartMove()
@@ -94,14 +93,14 @@ public class SalesCustom : MonoBehaviour
 	IEnumerator Move()
 	{
 		// Seconds per 0.05 step: 0.02 to 0.05, so each customer walks at its own speed.
-		float v = ReturnV();
+		float stepTime = RandomStepTime();
 		characterImg.IdleAnimation();
 		// Leg 1 moves down along x = -2.6 to y = -3.75; z follows y so lower customers sort in
 		// front.
 		while (transform.localPosition.y >= -3.75f)
 		{
 			transform.localPosition = new Vector3(-2.6f, transform.localPosition.y - 0.05f, transform.localPosition.y);
-			yield return new WaitForSeconds(v);
+			yield return new WaitForSeconds(stepTime);
 			// Rack 2 is checked once in the band y -2.0 to -1.4; count records which racks have
 			// been tried so each is visited once.
 			if (transform.localPosition.y > -2.0f)
@@ -146,13 +145,13 @@ public class SalesCustom : MonoBehaviour
 		while (transform.localPosition.x <= 0.8f)
 		{
 			transform.localPosition = new Vector3(transform.localPosition.x + 0.05f, -3.75f, -3.75f);
-			yield return new WaitForSeconds(v);
+			yield return new WaitForSeconds(stepTime);
 		}
 		// Leg 3 moves up x = 0.8 to y 0, trying rack 4 near the bottom and rack 5 above y -1.6.
 		while (transform.localPosition.y <= 0f)
 		{
 			transform.localPosition = new Vector3(0.8f, transform.localPosition.y + 0.05f, transform.localPosition.y);
-			yield return new WaitForSeconds(v);
+			yield return new WaitForSeconds(stepTime);
 			if (transform.localPosition.y <= -3.5f)
 			{
 				if (count == 0)
@@ -247,19 +246,14 @@ public class SalesCustom : MonoBehaviour
 		}
 	}
 
-	float ReturnV()
+	float RandomStepTime()
 	{
-		float v = 0;
-		int r = Random.Range(2, 6);
-		v = r * 0.01f;
-		return v;
+		return Random.Range(2, 6) * 0.01f;
 	}
 
 	bool IsBuy(int num)
 	{
-		bool isBuy = false;
-		isBuy = ResultSales(num);
-		return isBuy;
+		return ResultSales(num);
 	}
 
 	bool ResultSales(int num)

@@ -217,13 +217,13 @@ public class SalesManager : MonoBehaviour
     void DisplaySalesCharacter()
     {
         characterDisplayInfo = characterManager.CharacterDisplayInfo(characterItem.characterCode);
-        salesCharacterImgs.SelectEyes(characterDisplayInfo[0]);
-        salesCharacterImgs.SelectEyesColor(characterDisplayInfo[1]);
-        salesCharacterImgs.SelectHair(characterDisplayInfo[2]);
-        salesCharacterImgs.SelectHairColor(characterDisplayInfo[3]);
-        salesCharacterImgs.SelectClothes_Top(characterDisplayInfo[4], false);
-        salesCharacterImgs.SelectClothes_Pants(characterDisplayInfo[5], false);
-        salesCharacterImgs.SelectClothes_Shoes(characterDisplayInfo[6], false);
+        salesCharacterImgs.SelectEyes(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Eyes]);
+        salesCharacterImgs.SelectEyesColor(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Eyes_Color]);
+        salesCharacterImgs.SelectHair(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Hair]);
+        salesCharacterImgs.SelectHairColor(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Hair_Color]);
+        salesCharacterImgs.SelectClothes_Top(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Cloth_Top], false);
+        salesCharacterImgs.SelectClothes_Pants(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Cloth_Pants], false);
+        salesCharacterImgs.SelectClothes_Shoes(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Cloth_Shoes], false);
         salesCharacterImgs.Apply();
         salesCharacterImgs.gameObject.SetActive(true);
 
@@ -394,13 +394,11 @@ public class SalesManager : MonoBehaviour
         float maxTime = 15 / (1 + (doorTableEffect[interiorObj[1].lv]));
 
         Debug.Log(minTime + "  ~   " + maxTime + "  //  " + (doorTableEffect[interiorObj[1].lv]));
-        float time = Random.Range(minTime, maxTime);
-        return time;
+        return Random.Range(minTime, maxTime);
     }
     public float WaitRandomTime()
     {
-        float time = Random.Range(0, 4.0f);
-        return time;
+        return Random.Range(0, 4.0f);
     }
     public int RandomNumber_OneToFour()
     {
