@@ -543,7 +543,7 @@ public class ClothManager : MonoBehaviour
             Debug.Log(makingClothCharacterArr[makingCharacterIndex].characterCode + "       " + makingCharacterIndex + "  /   " + makingMenuIndex);
             if (makingClothCharacterArr[makingCharacterIndex].characterCode > -1)
             {
-                makingTime = (int)(clothItemInfo[num].makingTime / characterManager.CharacterEffect_Making(makingClothCharacterArr[makingCharacterIndex].characterCode, 6));
+                makingTime = (int)(clothItemInfo[num].makingTime / characterManager.CharacterEffect_Making(makingClothCharacterArr[makingCharacterIndex].characterCode, (int)jobNumClass.jobNum.Clothes_Making));
             }
             else
             {
@@ -749,7 +749,7 @@ public class ClothManager : MonoBehaviour
             selectMakingClothCharacterFrame.gameObject.SetActive(false);
             // The remaining time is the base making time divided by the character's effect. For
             // example, 600 s with an effect of 1.2 gives 500 s.
-            makingClothRemainTimeArr[makingCharacterIndex] = clothItemInfo[makingMenuIndex].makingTime / characterManager.CharacterEffect_Making(makingClothCharacterArr[makingCharacterIndex].characterPoolingItem.characterCode, 6);
+            makingClothRemainTimeArr[makingCharacterIndex] = clothItemInfo[makingMenuIndex].makingTime / characterManager.CharacterEffect_Making(makingClothCharacterArr[makingCharacterIndex].characterPoolingItem.characterCode, (int)jobNumClass.jobNum.Clothes_Making);
             // Each of the three slots has its own coroutine field, so a slot cannot start a second
             // timer while one is running.
             if(makingCharacterIndex == 0)
@@ -1450,7 +1450,7 @@ public class ClothManager : MonoBehaviour
         public enum clothUse { Wearing }
     }
 
-    #region ypt extern
+    #region Cloth Image
     /// <summary>
     /// This picks the background sprite: index 0 for no cloth (-1), 1 for clothes that cannot be
     /// worn, 3 for unique wearable clothes and 2 for other wearable clothes.

@@ -86,13 +86,13 @@ public class InteriorObj : MonoBehaviour
 	public void DisplayCharacter()
 	{
 		characterDisplayInfo = salesManager.characterManager.CharacterDisplayInfo(characterItem.characterCode);
-		characterImgs.SelectEyes(characterDisplayInfo[0]);
-		characterImgs.SelectEyesColor(characterDisplayInfo[1]);
-		characterImgs.SelectHair(characterDisplayInfo[2]);
-		characterImgs.SelectHairColor(characterDisplayInfo[3]);
-		characterImgs.SelectClothes_Top(characterDisplayInfo[4], false);
-		characterImgs.SelectClothes_Pants(characterDisplayInfo[5], false);
-		characterImgs.SelectClothes_Shoes(characterDisplayInfo[6], false);
+		characterImgs.SelectEyes(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Eyes]);
+		characterImgs.SelectEyesColor(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Eyes_Color]);
+		characterImgs.SelectHair(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Hair]);
+		characterImgs.SelectHairColor(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Hair_Color]);
+		characterImgs.SelectClothes_Top(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Cloth_Top], false);
+		characterImgs.SelectClothes_Pants(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Cloth_Pants], false);
+		characterImgs.SelectClothes_Shoes(characterDisplayInfo[(int)CharacterManager.characterDisplayNumClass.characterDisplay.Cloth_Shoes], false);
 		characterImgs.Apply();
 		characterImgs.gameObject.SetActive(true);
 		DisplayCharacterBuffAndRank(true);
@@ -174,7 +174,7 @@ public class InteriorObj : MonoBehaviour
 			// Fixed 20 s checkout; the slider counts 20/20 down to 0/20.
 			maxWorkTime = workTime = 20f;
 			timeTx.text = workTime.ToString("F0") + "s";
-			timeSlider.Slider(workTime / (float)maxWorkTime);
+			timeSlider.Slider(workTime / maxWorkTime);
 			timeSlider.gameObject.SetActive(true);
 			salesManager.DisplayTutorialArrow_Calculation();
 			w = work();
@@ -205,7 +205,7 @@ public class InteriorObj : MonoBehaviour
 			yield return new WaitForSeconds(1f);
 			workTime--;
 			timeTx.text = workTime.ToString("F0") + "s";
-			timeSlider.Slider(workTime / (float)maxWorkTime);
+			timeSlider.Slider(workTime / maxWorkTime);
 		}
 		salesManager.saveLoad.main.GetUserExp(salesManager.clothManager.clothItemInfo[clothCode].userSalesExp);
 		salesManager.DisplaySalesExpTx(code, characterItem.characterCode, clothCode);
